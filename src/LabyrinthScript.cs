@@ -154,7 +154,7 @@ public class LabyrinthScript : MonoBehaviour
                 // paths can tell each other apart.
                 labyrinthPaths.Add(new LabyrinthPathPosition(i + 1, xPos, yPos, j));
             }
-            labyrinthLayout[xPos, yPos] = 1;
+            labyrinthLayout[xPos, yPos] = i + 1;
         }
     }
 
