@@ -1,0 +1,136 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Each test builds the scene as the example does and runs the jobs through its actions
+public class LabyrinthTests
+{
+    readonly LabyrinthHost host = LabyrinthHost.BuildScene();
+
+    Transform[] Tiles() => host.labyrinth.transform.Cast<Transform>().ToArray();
+
+    [Fact]
+    public void GenerateLaysOneNamedTilePerCellAndCentresTheCamera()
+    {
+        host.Run("generate 25 25 4 3 5 15");
+
+        Transform[] tiles = Tiles();
+        Assert.Equal(625, tiles.Length);
+        foreach (Transform tile in tiles)
+        {
+            Assert.Matches("^(Wall|Floor)-" + tile.position.x + "/" + tile.position.y + "$", tile.gameObject.name);
+        }
+        string[] cells = Enumerable.Range(0, 625).Select(i => i % 25 + "/" + i / 25).ToArray();
+        Assert.Equal(cells.Order(), tiles.Select(tile => tile.gameObject.name.Split('-')[1]).Order());
+        Assert.Contains(tiles, tile => tile.gameObject.name.StartsWith("Floor-"));
+        AssertCameraCentredOn25By25();
+    }
+
+    static void AssertCameraCentredOn25By25()
+    {
+        Vector3 position = Camera.main.transform.position;
+        Assert.Equal((12f, 12f, -10f), (position.x, position.y, position.z));
+        Assert.Equal(25 / 1.75f, Camera.main.orthographicSize);
+    }
+
+    [Fact]
+    public void GenerateAgainLeavesOnlyTheNewTiles()
+    {
+        host.Run("generate 25 25 4 3 5 15");
+        host.Run("generate 12 10 3 2 3 4");
+
+        Transform[] tiles = Tiles();
+        Assert.Equal(120, tiles.Length);
+        Assert.All(tiles, tile => Assert.True(tile.position.x < 12 && tile.position.y < 10));
+    }
+
+    [Fact]
+    public void FieldThatDoesNotParseChangesNothing()
+    {
+        host.Run("generate 25 25 4 3 5 15");
+        Transform[] before = Tiles();
+
+        host.Run("generate 30 30 4 3 5");
+        host.Run("generate 30 x 4 3 5 15");
+
+        Assert.Equal(before, Tiles());
+        AssertCameraCentredOn25By25();
+    }
+
+    [Fact]
+    public void DragPansAndWheelZoomsWithinBounds()
+    {
+        host.Run("drag 100 200 292 308");
+        Vector3 position = Camera.main.transform.position;
+        Assert.Equal(-10f, position.x, 3);
+        Assert.Equal(-10f, position.y, 3);
+
+        host.Run("scroll 3");
+        Assert.Equal(8f, Camera.main.orthographicSize);
+        host.Run("scroll -50");
+        Assert.Equal(1f, Camera.main.orthographicSize);
+        host.Run("scroll 5000");
+        Assert.Equal(1000f, Camera.main.orthographicSize);
+    }
+
+    [Fact]
+    public void ScreenshotMatchesTheMainCameraAndSavesAPng()
+    {
+        string root = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(root, "Screenshots"));
+        Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(root, "work")).FullName);
+        host.Run("scroll 7");
+
+        string name = host.Run("screenshot");
+
+        Assert.Equal(host.mainCamera.orthographicSize, host.screenshotCamera.orthographicSize);
+        Assert.Matches(@"^DungeonLayout \d\d-\d\d-\d{4} \d\d-\d\d-\d\d\.png$", name);
+        Assert.True(File.Exists(Path.Combine(root, "Screenshots", name)));
+    }
+
+    [Fact]
+    public void EscapeQuits()
+    {
+        host.Run("escape");
+
+        Assert.True(host.quit);
+    }
+
+    [Fact]
+    public void WithoutPathsNoRoomIsPlacedAndAllIsWall()
+    {
+        host.labyrinth.pathsCount.minValue = 0;
+
+        host.Run("generate 20 20 0 3 5 15");
+
+        Transform[] tiles = Tiles();
+        Assert.Equal(400, tiles.Length);
+        Assert.All(tiles, tile => Assert.StartsWith("Wall-", tile.gameObject.name));
+    }
+
+    [Fact]
+    public void RoomsLargerThanTheGridStillGiveALabyrinth()
+    {
+        host.Run("generate 10 10 2 3 20 30");
+
+        Transform[] tiles = Tiles();
+        Assert.Equal(100, tiles.Length);
+        Assert.Contains(tiles, tile => tile.gameObject.name.StartsWith("Floor-"));
+        Assert.Contains(tiles, tile => tile.gameObject.name.StartsWith("Wall-"));
+    }
+
+    [Fact]
+    public void EachStartPointMarksItsCellWithItsOwnIndex()
+    {
+        BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+        FieldInfo layout = typeof(LabyrinthScript).GetField("labyrinthLayout", hidden);
+        layout.SetValue(host.labyrinth, new int[25, 25]);
+
+        typeof(LabyrinthScript).GetMethod("GenerateStartPoints", hidden).Invoke(host.labyrinth, new object[] { 4 });
+
+        // A later start point may stand on an earlier one, but the last is always marked 4
+        Assert.Equal(4, ((int[,])layout.GetValue(host.labyrinth)).Cast<int>().Max());
+    }
+}
