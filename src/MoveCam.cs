@@ -21,9 +21,9 @@ public class MoveCam : MonoBehaviour
         {
             mousePos = Input.mousePosition;
 
-            // Dividing by the monitor resolution gives a fraction of the screen, so drag speed is
-            // the same at any resolution.
-            mousePos.x /= Screen.currentResolution.width;
+            // Dividing both axes by the monitor height gives fractions of the screen's height, so
+            // drag speed is the same at any resolution.
+            mousePos.x /= Screen.currentResolution.height;
             mousePos.y /= Screen.currentResolution.height;
 
             oldMousePos = mousePos;
@@ -34,12 +34,12 @@ public class MoveCam : MonoBehaviour
             oldMousePos = mousePos;
             mousePos = Input.mousePosition;
 
-            mousePos.x /= Screen.currentResolution.width;
+            mousePos.x /= Screen.currentResolution.height;
             mousePos.y /= Screen.currentResolution.height;
 
-            // Moving by the reverse of the mouse motion makes the view follow the cursor; 100
-            // scales the fraction into world units.
-            transform.position += (oldMousePos - mousePos) * 100;
+            // Moving by the reverse of the mouse motion makes the view follow the cursor; the view
+            // is 2 * orthographicSize world units high, so the pan keeps pace at any zoom.
+            transform.position += (oldMousePos - mousePos) * (2 * cam.orthographicSize);
         }
         #endregion
 

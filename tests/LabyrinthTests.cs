@@ -26,6 +26,7 @@ public class LabyrinthTests
         Assert.Equal(cells.Order(), tiles.Select(tile => tile.gameObject.name.Split('-')[1]).Order());
         Assert.Contains(tiles, tile => tile.gameObject.name.StartsWith("Floor-"));
         AssertCameraCentredOn25By25();
+
     }
 
     static void AssertCameraCentredOn25By25()
@@ -62,10 +63,9 @@ public class LabyrinthTests
     [Fact]
     public void DragPansAndWheelZoomsWithinBounds()
     {
-        host.Run("drag 100 200 292 308");
-        Vector3 position = Camera.main.transform.position;
-        Assert.Equal(-10f, position.x, 3);
-        Assert.Equal(-10f, position.y, 3);
+        // At size 5 the view is 10 units over 1080 pixels, so the ground follows the cursor
+        host.Run("drag 100 200 316 308");
+        AssertCameraAt(-2, -1);
 
         host.Run("scroll 3");
         Assert.Equal(8f, Camera.main.orthographicSize);
@@ -73,6 +73,17 @@ public class LabyrinthTests
         Assert.Equal(1f, Camera.main.orthographicSize);
         host.Run("scroll 5000");
         Assert.Equal(1000f, Camera.main.orthographicSize);
+
+        // Zoomed out to 1000, a drag of the same length pans 200 times as far
+        host.Run("drag 316 308 100 200");
+        AssertCameraAt(398, 199);
+    }
+
+    static void AssertCameraAt(float x, float y)
+    {
+        Vector3 position = Camera.main.transform.position;
+        Assert.Equal(x, position.x, 2);
+        Assert.Equal(y, position.y, 2);
     }
 
     [Fact]
