@@ -32,8 +32,7 @@ public class LabyrinthHost
         labyrinth.floor = new GameObject("Floor");
         labyrinth.labWidth = new TMP_InputField();
         labyrinth.labHeight = new TMP_InputField();
-        // A single start point would grow paths that never meet another, so the slider starts at 2
-        labyrinth.pathsCount = new Slider { minValue = 2, maxValue = 10 };
+        labyrinth.pathsCount = new Slider { minValue = 1, maxValue = 10 };
         labyrinth.roomNum = new TMP_InputField();
         labyrinth.sizeMin = new TMP_InputField();
         labyrinth.sizeMax = new TMP_InputField();

@@ -161,9 +161,10 @@ public class LabyrinthScript : MonoBehaviour
     
     /// <summary>
     /// Each pass grows every open path end by one segment; ends that stop (edge or collision) add
-    /// nothing, and recursion ends when no end is left.
+    /// nothing, and recursion ends when no end is left that another path's cell could stop.
     /// </summary>
-    void ContinuePaths()
+    /// <param name="pass">How many passes came before this one</param>
+    void ContinuePaths(int pass = 0)
     {
         //Copy List so we can iterate over it without breaking 'enumeration'
         labyrinthPathsCopy.Clear();
@@ -180,9 +181,18 @@ public class LabyrinthScript : MonoBehaviour
             GenerateNewPath(currentPos);
         }
 
-        if (labyrinthPaths.Count != 0)
+        // Ends stop on another path's cell; where none has such a cell left to meet (as with a
+        // single start point), they would grow without end, so they are not grown again. Ends that
+        // can never reach one (on a small grid every segment is 2 long, so an end keeps to every
+        // other cell) stop after 1000 passes, far more than a layout takes and few enough for the
+        // stack.
+        if (pass < 1000 && labyrinthPaths.Exists(end => CheckAreaForOtherPaths(0, labyrinthWidth - 1, 0, labyrinthHeight - 1, end.index).Item3))
         {
-            ContinuePaths();
+            ContinuePaths(pass + 1);
+        }
+        else
+        {
+            labyrinthPaths.Clear(); //Drop ends that are left, so the next layout does not grow them
         }
     }
     

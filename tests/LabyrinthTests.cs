@@ -27,6 +27,19 @@ public class LabyrinthTests
         Assert.Contains(tiles, tile => tile.gameObject.name.StartsWith("Floor-"));
         AssertCameraCentredOn25By25();
 
+        // A single start point has no other path to meet, so its four branches grow one segment
+        // of at most 9 cells each
+        host.Run("generate 25 25 1 0 5 15");
+        Assert.Equal(625, Tiles().Length);
+        Assert.InRange(Tiles().Count(tile => tile.gameObject.name.StartsWith("Floor-")), 1, 37);
+
+        // On 3 by 3, segments are 2 long, so a corner start reaches only corners and never meets a
+        // start in the centre; about half of these runs never end without the pass limit
+        for (int i = 0; i < 20; i++)
+        {
+            host.Run("generate 3 3 2 0 1 1");
+            Assert.Equal(9, Tiles().Length);
+        }
     }
 
     static void AssertCameraCentredOn25By25()
