@@ -505,15 +505,15 @@ public class LabyrinthScript : MonoBehaviour
     {
         for (int i = 0; i < labyrinthWidth; i++)
         {
-            string lbyrinthPrint = "";
-            lbyrinthPrint += "(";
+            string labyrinthPrint = "";
+            labyrinthPrint += "(";
             for (int j = 0; j < labyrinthHeight; j++)
             {
-                lbyrinthPrint += " " + labyrinthLayout[i, j] + ",";
+                labyrinthPrint += " " + labyrinthLayout[i, j] + ",";
             }
-            lbyrinthPrint += ")";
+            labyrinthPrint += ")";
 
-            Debug.Log(lbyrinthPrint);
+            Debug.Log(labyrinthPrint);
         }
     }
 }
